@@ -47,8 +47,8 @@ namespace System.Windows
 					foreach (XElement item in child.Elements())
 						collection.Add(create(_root, item));
 				}
-				else if (type.GetProperty("Children") != null)
-					((IList)type.GetProperty("Children").GetValue(_target)).Add(create(_root, child));
+				else if (type.GetProperty("Children") is PropertyInfo children)
+					((IList)children.GetValue(_target)).Add(create(_root, child));
 				else
 					type.GetProperty("Content").SetValue(_target, create(_root, child));
 			}

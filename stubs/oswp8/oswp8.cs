@@ -71,8 +71,9 @@ namespace oswp8
 
 		public void startNativeApplication()
 		{
-			int size = DrawCallback.getWidth() * DrawCallback.getHeight() * 4;
-			DrawCallback.draw(new byte[size], size, DrawCallback.getWidth(), DrawCallback.getHeight());
+			int width = DrawCallback.getWidth();
+			int height = DrawCallback.getHeight();
+			DrawCallback.draw(new byte[width * height * 4], width * height * 4, width, height);
 		}
 
 		public View getView()
