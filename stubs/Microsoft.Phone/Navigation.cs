@@ -105,13 +105,14 @@ namespace Microsoft.Phone.Controls
 
 		public void Navigate(Uri _uri)
 		{
-			XElement xaml = Xaml.read(Application.Current.GetType().Assembly, _uri);
+			System.Reflection.Assembly assembly = Application.Current.GetType().Assembly;
+			XElement xaml = Xaml.read(assembly, _uri);
 			if (xaml == null)
 			{
 				NavigationFailed?.Invoke(this, new NavigationFailedEventArgs());
 				return;
 			}
-			PhoneApplicationPage page = (PhoneApplicationPage)Application.Current.GetType().Assembly.CreateInstance(xaml.Attribute(Xaml.X + "Class").Value);
+			PhoneApplicationPage page = (PhoneApplicationPage)assembly.CreateInstance(xaml.Attribute(Xaml.X + "Class").Value);
 			if (Content != null)
 			{
 				Content.OnNavigatedFrom(new NavigationEventArgs(NavigationMode.New));
