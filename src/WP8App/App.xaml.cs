@@ -177,7 +177,7 @@ namespace WP8App
 			/* in */ string _strTitle,
 			/* in */ string _strMessage)
 		{
-			System.Threading.EventWaitHandle Wait = new System.Threading.AutoResetEvent(false);
+			using System.Threading.EventWaitHandle Wait = new System.Threading.AutoResetEvent(false);
 			Deployment.Current.Dispatcher.BeginInvoke(() =>
 			{
 				MessageBox.Show(_strMessage, _strTitle, MessageBoxButton.OK);
